@@ -119,5 +119,6 @@ public class DossierUI : PageUI
         selectedSuspectAllergy.text = suspect.Allergy;
         selectedSuspectHobbies.text = suspect.Hobbies;
         selectedSuspectCharacteristic.text = suspect.Characteristic;
+        selectedSuspectTestimony.text = suspect.Testimony;
     }
 }
