@@ -7,6 +7,9 @@ using UnityEngine;
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
+    protected const string Clues = "Canvas/Inventory/Clues/";
+    protected const string Dossier = "Canvas/Inventory/Dossier/";
+    protected const string Dialogue = "Canvas/Dialogue/";
     private readonly string prefsPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
     protected ExampleScene Scene;
 
@@ -25,6 +28,11 @@ public abstract class SceneTest : IDisposable
         foreach (string command in commands)
             screen = Scene.Run(command);
         return screen;
+    }
+
+    protected static string ClueCell(int index)
+    {
+        return $"{Clues}Content/ClueCell(Clone)#{index}/";
     }
 
     public void Dispose()
