@@ -197,10 +197,10 @@ public class ExampleScene
             case "dropdown":
                 if (words.Length != 3 || !int.TryParse(words[1], out int first) || !int.TryParse(words[2], out int second))
                     return "usage: dropdown A B";
-                dropdownWithoutPlaceholder.value = first;
-                dropdownWithPlaceholder.value = second;
                 if (!dropdownButton.activeInHierarchy)
                     return "the dropdown sample is not on screen";
+                dropdownWithoutPlaceholder.value = first;
+                dropdownWithPlaceholder.value = second;
                 dropdownSample.OnButtonClick();
                 break;
             case "restart":
