@@ -57,10 +57,8 @@ namespace UnityEngine
                 .SelectMany(gameObject => gameObject.Components.OfType<MonoBehaviour>())
                 .Where(behaviour => behaviour.live)
                 .ToList();
-            foreach (MonoBehaviour behaviour in behaviours.Where(behaviour => !behaviour.started))
+            foreach (MonoBehaviour behaviour in behaviours.Where(behaviour => behaviour.live && !behaviour.started))
             {
-                if (!behaviour.live)
-                    continue;
                 behaviour.started = true;
                 behaviour.Send("Start");
             }
