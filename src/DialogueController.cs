@@ -37,6 +37,7 @@ public class DialogueController : MonoBehaviour
     {
         dialogueUI.OnNextDialogueLineRequested -= HandleNextDialogueLineRequested;
         dialogueUI.OnAnswerButtonClicked -= HandleAnswerButtonClicked;
+        dialogueUI.OnClosingButtonClicked -= EndDialogue;
     }
 
     public bool StartDialogue(Character character, string dialogueKey)
@@ -146,7 +147,7 @@ public class DialogueController : MonoBehaviour
         foreach (string dialogue in dialogues)
         {
             var dialogueLine = dialogue.Split(';');
-            if (dialogueLine[0].Contains(dialogueInfo.key))
+            if (dialogueLine[0].Contains(dialogueInfo.key + "_"))
             {
                 var components = dialogueLine[0].Split('_');
 
@@ -174,7 +175,7 @@ public class DialogueController : MonoBehaviour
                     dialogueInfo.newClueID = (dialogueLine[1].Trim());
                 }
             }
-            if (dialogueLine[0].Contains($"answer_{dialogueInfo.characterKey}_{dialogueInfo.numberDialogue}"))
+            if (dialogueLine[0].Contains($"answer_{dialogueInfo.characterKey}_{dialogueInfo.numberDialogue}_"))
             {
                 var textAnswer = dialogueLine[1];
                 var goToDialogue = Convert.ToInt32(dialogueLine[2]);

@@ -3,7 +3,7 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "NewSuspect", menuName = "Game/Suspect")]
 public class SuspectSO : InfoSO
 {
-    public string Age { get; set; }
+    [field: SerializeField] public string Age { get; set; }
     [field: SerializeField] public string Occupation { get; set; }
     [field: SerializeField] public string Personality { get; set; }
     [field: SerializeField] public string FavoritePizza { get; set; }

@@ -31,7 +31,7 @@ public class UIMouseFollower : MonoBehaviour
 
     public void SetData(Sprite sprite, int quantity, bool isStackble)
     {
-        item.SetData(sprite, quantity, false);
+        item.SetData(sprite, quantity, isStackble);
     }
 
     public void SetData(Sprite sprite)

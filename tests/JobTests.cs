@@ -69,6 +69,9 @@ public class JobTests : SceneTest
     [Fact]
     public void TalkingGoesLineByLineThroughAnswersToTheEnd()
     {
+        // A dialogue 10 of the chef, lines and answer, stays out of his dialogue 1.
+        typeof(Game).GetProperty("DataFileCSV").SetValue(Game.Instance, Game.Instance.DataFileCSV.Concat(new[]
+            { "dialogue_chef_10_0_chef;Не из этого разговора.", "dialogue_chef_10_nextDialogue;0", "answer_chef_10_0;Чужой ответ;2" }).ToArray());
         string opened = Run("talk chef");
         Assert.Contains(Dialogue + "CharacterImage: chef", opened);
         Assert.Contains(Dialogue + "DialoguePanel/Name: Дэн", opened);
