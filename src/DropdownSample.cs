@@ -4,7 +4,6 @@
  */
 using TMPro;
 using UnityEngine;
-using TMPro;
 
 /// <summary>
 /// Example script to access data from TMP_Dropdown objects.
