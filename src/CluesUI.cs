@@ -50,10 +50,9 @@ public class CluesUI : PageUI
         // while it is active are wired on the next enable.
         foreach (CellUI cell in uiCells)
         {
-            if (cell is not ClueCellUI)
+            if (cell is not ClueCellUI clueCell)
                 continue;
 
-            ClueCellUI clueCell = (ClueCellUI)cell;
             clueCell.OnCellClicked += HandleCellSelection;
             clueCell.OnClueBeginDrag += HandleBeginDrag;
             clueCell.OnCellDroppedOn += HandleSwap;
@@ -67,10 +66,9 @@ public class CluesUI : PageUI
     {
         foreach (CellUI cell in uiCells)
         {
-            if (cell is not ClueCellUI)
+            if (cell is not ClueCellUI clueCell)
                 continue;
 
-            ClueCellUI clueCell = (ClueCellUI)cell;
             clueCell.OnCellClicked -= HandleCellSelection;
             clueCell.OnClueBeginDrag -= HandleBeginDrag;
             clueCell.OnCellDroppedOn -= HandleSwap;
@@ -86,25 +84,24 @@ public class CluesUI : PageUI
         if (entry.Position >= uiCells.Count)
             return;
 
-        if (entry is ClueEntry && uiCells[entry.Position] is ClueCellUI ClueCellUI)
+        if (entry is ClueEntry clueEntry && uiCells[entry.Position] is ClueCellUI clueCell)
         {
-            ClueEntry clueEntry = (ClueEntry)entry;
             ClueInfo clueInfo = cluesController.GetClueInfo(clueEntry.Key);
             // A cell shows its clue only with a sprite and a non-zero quantity; quantity 0 clears
             // the cell. Only the sprite is set here, and the quantity badge is not touched.
             if (clueInfo.Sprite != null && clueEntry.Quantity != 0)
             {
-                ClueCellUI.SetData(clueInfo.Sprite);
+                clueCell.SetData(clueInfo.Sprite);
                 return;
             }
 
-            ClueCellUI.ResetData();
+            clueCell.ResetData();
         }
     }
     
     public void ResetOneCell(int cellPos)
     {
-        (uiCells[cellPos] as ClueCellUI).ResetData();
+        uiCells[cellPos].ResetData();
     }
 
     private void HandleBeginDrag(ClueCellUI clueCell)

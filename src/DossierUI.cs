@@ -52,10 +52,9 @@ public class DossierUI : PageUI
         // Only cells in uiCells at enable time get handlers, and disabling removes the same pair.
         foreach (CellUI cell in uiCells)
         {
-            if (cell is not DossierCellUI)
+            if (cell is not DossierCellUI dossierCell)
                 continue;
 
-            DossierCellUI dossierCell = (DossierCellUI)cell;
             dossierCell.OnCellClicked += HandleCellSelection;
             dossierCell.OnRightMouseBtnClick += HandleShowCellActions;
         }
@@ -65,10 +64,9 @@ public class DossierUI : PageUI
     {
         foreach (CellUI cell in uiCells)
         {
-            if (cell is not DossierCellUI)
+            if (cell is not DossierCellUI dossierCell)
                 continue;
 
-            DossierCellUI dossierCell = (DossierCellUI)cell;
             dossierCell.OnCellClicked -= HandleCellSelection;
             dossierCell.OnRightMouseBtnClick -= HandleShowCellActions;
         }
