@@ -75,8 +75,7 @@ public class CluesController : PageController
         }
 
         AddClueInFreeCell(freePos, key);
-        quantity = 0;
-        return quantity;
+        return 0;
     }
 
     private ClueEntry AddClueInFreeCell(int freePos, string key)
@@ -175,8 +174,7 @@ public class CluesController : PageController
         ClueInfo newClueInfo = new ClueInfo();
         newClueInfo.Key = key;
 
-        var sprite = UnityEngine.Resources.Load<UnityEngine.Sprite>("ClueIcons/" + key);
-        newClueInfo.Sprite = sprite;
+        newClueInfo.Sprite = UnityEngine.Resources.Load<UnityEngine.Sprite>("ClueIcons/" + key);
 
         for (int i = 0; i < Game.Instance.DataFileCSV.Length; i++)
         {

@@ -172,7 +172,7 @@ public class DialogueController : MonoBehaviour
                 }
                 else if (dialogueLine[0].Contains("newClue"))
                 {
-                    dialogueInfo.newClueID = (dialogueLine[1].Trim());
+                    dialogueInfo.newClueID = dialogueLine[1].Trim();
                 }
             }
             if (dialogueLine[0].Contains($"answer_{dialogueInfo.characterKey}_{dialogueInfo.numberDialogue}_"))

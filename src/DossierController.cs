@@ -124,8 +124,7 @@ public class DossierController : PageController
         SuspectInfo newSuspectInfo = new SuspectInfo();
         newSuspectInfo.Key = suspectEntry.Key;
 
-        var sprite = UnityEngine.Resources.Load<UnityEngine.Sprite>("SuspectIcons/" + suspectEntry.Key);
-        newSuspectInfo.Sprite = sprite;
+        newSuspectInfo.Sprite = UnityEngine.Resources.Load<UnityEngine.Sprite>("SuspectIcons/" + suspectEntry.Key);
 
         for (int i = 0; i < Game.Instance.DataFileCSV.Length; i++)
         {
