@@ -24,7 +24,8 @@ namespace UnityEngine
         /// The PlayerPrefs file, per user and outside the repository, as Unity keeps it.
         /// </summary>
         public static string PlayerPrefsPath { get; set; } = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "detective-game", "PlayerPrefs.json");
+            Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify),
+            "detective-game", "PlayerPrefs.json");
 
         /// <summary>
         /// Every object is built and wired first; then each active object gets Awake and OnEnable,
